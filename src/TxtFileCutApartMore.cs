@@ -36,7 +36,7 @@ namespace TxtFileCutApart
                 BinaryWriter binaryWriter = new BinaryWriter(outStream);
 
                 long fileSizeHasRead = 0L; //当前分片已读取的大小
-                while ((bytesRead = binaryReader.Read(buffer, 0, buffer.Length)) > 0)
+                while ((bytesRead = binaryReader.Read(buffer, 0, (int)Math.Min(buffer.Length, currentPartSize - fileSizeHasRead))) > 0)
                 {
                     binaryWriter.Write(buffer, 0, bytesRead);
                     currentReadSize += bytesRead;
